@@ -1,0 +1,7 @@
+namespace Obravel.UserRetention.DAL.Repository.IRepositories
+{
+    public interface IRepositoryLibrary
+    {
+        T Get<T>();
+    }
+}
