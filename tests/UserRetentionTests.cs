@@ -34,6 +34,7 @@ namespace Obravel.UserRetention.Tests
             Logic.UserRetention.ImportUser(repo, 1, now - 3 * Day, now - 3 * Day);
 
             Assert.True(Logic.UserRetention.AddUserRetention(repo, 1));
+            Assert.False(Logic.UserRetention.AddUserRetention(repo, 1));
             Assert.Equal("0:1 3:1", Rows(CustomDate.Days - 3));
         }
 
