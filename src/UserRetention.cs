@@ -18,8 +18,8 @@ namespace Obravel.UserRetention.Logic
     public class UserRetention
     {
         /// <summary>
-        /// Shared by AddUserRetention and RetentionAdd, so row creation is serialized across both
-        /// paths.
+        /// Shared by AddUserRetention and RetentionAdd, so row creation and counts are serialized
+        /// across both paths.
         /// </summary>
         private static readonly object RetentionLockObj = new object();
         #region Functionalities
@@ -69,7 +69,10 @@ namespace Obravel.UserRetention.Logic
                     }
                 }
             }
-            retention.Count += 1;
+            lock (RetentionLockObj)
+            {
+                retention.Count += 1;
+            }
 
             return true;
         }
@@ -139,7 +142,10 @@ namespace Obravel.UserRetention.Logic
                     }
                 }
             }
-            retention.Count += 1;
+            lock (RetentionLockObj)
+            {
+                retention.Count += 1;
+            }
 
             return retention;
         }

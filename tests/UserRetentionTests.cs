@@ -28,6 +28,17 @@ namespace Obravel.UserRetention.Tests
         }
 
         [Fact]
+        public void ConcurrentLoginsAndImportsLoseNoCount()
+        {
+            System.Threading.Tasks.Parallel.For(0, 1000000, i =>
+            {
+                Logic.UserRetention.AddUserRetention(repo, i);
+                Logic.UserRetention.ImportUser(repo, -1 - i, CustomDate.Now, CustomDate.Now);
+            });
+            Assert.Equal("0:2000000", Rows(CustomDate.Days));
+        }
+
+        [Fact]
         public void LoginAfterEarlierDayCountsElapsedDays()
         {
             var now = CustomDate.Now;
